@@ -36,8 +36,7 @@ public class SkillCapperPlugin : BaseUnityPlugin
 	private void OnDestroy()
 	{
 		// UnpatchSelf removes only the patches made under this Harmony id.
-		if (!(_harmony is null))
-			_harmony.UnpatchSelf();
+		_harmony?.UnpatchSelf();
 	}
 
 	private static void ConfigReceived()
@@ -58,8 +57,7 @@ public class SkillCapperPlugin : BaseUnityPlugin
 		{
 			// The match uses the enum's name as text, so a renamed or added skill value falls
 			// through to the OtherSkills cap instead of failing to compile.
-			var b = __instance.m_info.m_skill.ToString();
-			switch (b)
+			switch (__instance.m_info.m_skill.ToString())
 			{
 				case "Blocking":
 					// The test is strictly less than, so with a cap of 50 a skill at level 49.9
