@@ -13,8 +13,7 @@ namespace SkillCapper.Server
         {
             if (!__instance.IsServer())
             {
-                LoggerProvider.LogDebugWarningMessage($"This mod must be installed on the client and server!");
-                return;
+                LoggerProvider.LogDebugWarningMessage("This mod must be installed on the client and server!");
             }
         }
     }

@@ -18,10 +18,7 @@ namespace SkillCapper.Server
             LoggerProvider.LogDebugWarningMessage("Sending version information to peer");
             ZPackage zpackage = new ZPackage();
             Helper.PP_WritePeerInfo(zpackage, typeof(EnableOnDedicatedServer).Assembly.GetName().Version.ToString());
-            peer.m_rpc.Invoke($"PP_RPC_PeerInfo, {typeof(EnableOnDedicatedServer).Assembly.GetName().Version.ToString()}", new object[]
-            {
-            zpackage
-            });
+            peer.m_rpc.Invoke($"PP_RPC_PeerInfo, {typeof(EnableOnDedicatedServer).Assembly.GetName().Version.ToString()}", zpackage);
         }
     }
 }
